@@ -157,13 +157,13 @@ namespace Artech.TemplateEngine
 			string sAttributesPrefix = OAVInstance.Definition.AttributesPrefix;
 			string sGlobalVarPrefix = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionAttributes", sAttributesPrefix);
 
-			string sHasDefinitionIdSufix = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionId", sGlobalVarPrefix);
-			string sHasParentIdSufix = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionParentId", sGlobalVarPrefix);
-			string sHasParentValueSufix = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionParentValue", sGlobalVarPrefix);
-			string sHasClassSufix= PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionClass", sGlobalVarPrefix);
-			string sHasCategorySufix = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionCategory", sGlobalVarPrefix);
-			string sHasRequiredSufix = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionRequired", sGlobalVarPrefix);
-			string sHasReadOnlySufix = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionReadOnly", sGlobalVarPrefix);
+			string sDefinitionIdVariable = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionId", sGlobalVarPrefix);
+			string sParentIdVariable = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionParentId", sGlobalVarPrefix);
+			string sParentValueVariable = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionParentValue", sGlobalVarPrefix);
+			string sClassVariable = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionClass", sGlobalVarPrefix);
+			string sCategoryVariable = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionCategory", sGlobalVarPrefix);
+			string sRequiredVariable = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionRequired", sGlobalVarPrefix);
+			string sReadOnlyVariable = PuntoExe.Patterns.PXOAV.Helpers.GlobalOAVConfig.Config.Suffix("DefinitionReadOnly", sGlobalVarPrefix);
 
 			Artech.Genexus.Common.Objects.Transaction RelatedTransaction = OAVInstance.Definition.ParentTransaction;
 			bool HasClasses = PuntoExe.Patterns.PXOAV.Helpers.InstanceHelper.HasClasses(OAVInstance.Classes);
@@ -179,15 +179,15 @@ namespace Artech.TemplateEngine
 			// general transaction keys
 			this.Write(writer, PuntoExe.Patterns.PXOAV.Helpers.GlobalOAV.ParmInTrnKeysAsVariables(RelatedTransaction));
 			// ONLY definition with classes
-			this.Write(writer, HasClasses ? ", in: &" + sHasClassSufix : "");
+			this.Write(writer, HasClasses ? ", in: &" + sClassVariable : "");
 			// generic parameters
 			this.Write(writer, ", in: ");
-			this.Write(writer, Params.HasDefinitionId ? "&" + sHasDefinitionIdSufix : "&OAVAttributeId"); 
-			this.Write(writer, ", in:&" + sHasRequiredSufix);
-			this.Write(writer, ", in:&" + sHasCategorySufix);
+			this.Write(writer, Params.HasDefinitionId ? "&" + sDefinitionIdVariable : "&OAVAttributeId"); 
+			this.Write(writer, ", in:&" + sRequiredVariable);
+			this.Write(writer, ", in:&" + sCategoryVariable);
 			this.Write(writer, " "); 
 			// definition with dependencies
-			this.Write(writer, OAVInstance.Definition.AllowDependencies ? ", in:&" + sHasParentIdSufix + ", in:&" + sHasParentValueSufix : "");
+			this.Write(writer, OAVInstance.Definition.AllowDependencies ? ", in:&" + sParentIdVariable + ", in:&" + sParentValueVariable : "");
 			this.Write(writer, ");");
 			
 			this.Write(writer, "]]>\r\n");
